@@ -34,9 +34,9 @@ public class Splash : MonoBehaviour {
                 int power_int = ((int)(final_power));
 
                 
-                // Only true when a fractional part remains: 7.5 opens earnings, while a whole
-                // value such as 7.0 goes straight to the game.
-                if (final_power > power_int)
+                // Opens earnings when at least one whole coin was earned, as DailyReward.Next
+                // does: 7.0 and 7.5 open earnings, while 0.5 goes straight to the game.
+                if (power_int > 0)
                 {
                     Invoke("LoadOfflineEarning", 1f);
                 }
