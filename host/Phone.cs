@@ -160,8 +160,9 @@ public static class Phone
     static void Tap(string[] words)
     {
         var go = words.Length > 1 ? Find(words[1]) : null;
-        if (go != null)
+        Engine.Frame(() =>
         {
+            if (go == null) return;
             var data = new PointerEventData { position = go.transform.position };
             for (var t = go.transform; t != null; t = t.parent)
             {
@@ -172,53 +173,53 @@ public static class Phone
                 foreach (var c in clicks) Guard(() => c.OnPointerClick(data));
                 break;
             }
-        }
-        Engine.Frame(down: true, up: true);
+        }, down: go != null, up: go != null);
     }
 
-    /// <summary>Press on the first, move onto the second, release.</summary>
+    /// <summary>Press on the first, move onto the second, release. The second is looked up once the
+    /// drag is under way, as what a drag shows (the bin) can be its target.</summary>
     static void Drag(string[] words)
     {
-        var parts = words.Length > 2 ? words[2].Split(' ') : new string[0];
-        var from = words.Length > 1 ? Find(words[1]) : null;
-        var to = parts.Length > 0 ? Find(parts[0]) : null;
-        if (from == null || to == null)
+        var from = words.Length > 2 ? Find(words[1]) : null;
+        if (from == null)
         {
             Engine.Frame();
             return;
         }
         var data = new PointerEventData { position = from.transform.position };
-        Send<IBeginDragHandler>(from, h => h.OnBeginDrag(data));
-        Engine.Frame(down: true);
+        Engine.Frame(() => Send<IBeginDragHandler>(from, h => h.OnBeginDrag(data)), down: true);
+        GameObject to = null;
         for (int i = 0; i < 4; i++)
         {
-            if (i == 3)
+            Engine.Frame(() =>
             {
-                data.position = to.transform.position;
-                for (var t = to.transform; t != null; t = t.parent)
-                    foreach (var h in t.gameObject.GetComponents<IPointerEnterHandler>()) Guard(() => h.OnPointerEnter(data));
-            }
-            Send<IDragHandler>(from, h => h.OnDrag(data));
-            Engine.Frame(held: true);
+                if (i == 3 && (to = Find(words[2])) != null)
+                {
+                    data.position = to.transform.position;
+                    for (var t = to.transform; t != null; t = t.parent)
+                        foreach (var h in t.gameObject.GetComponents<IPointerEnterHandler>()) Guard(() => h.OnPointerEnter(data));
+                }
+                Send<IDragHandler>(from, h => h.OnDrag(data));
+            }, held: true);
         }
-        Send<IEndDragHandler>(from, h => h.OnEndDrag(data));
-        Engine.Frame(up: true);
-        for (var t = to.transform; t != null; t = t.parent)
-            foreach (var h in t.gameObject.GetComponents<IPointerExitHandler>()) Guard(() => h.OnPointerExit(data));
-        Engine.Frame();
+        Engine.Frame(() => Send<IEndDragHandler>(from, h => h.OnEndDrag(data)), up: true);
+        Engine.Frame(() =>
+        {
+            for (var t = to?.transform; t != null; t = t.parent)
+                foreach (var h in t.gameObject.GetComponents<IPointerExitHandler>()) Guard(() => h.OnPointerExit(data));
+        });
     }
 
     /// <summary>Moves a slider or types into an input field.</summary>
     static void Set(string[] words)
     {
         var go = words.Length > 2 ? Find(words[1]) : null;
-        if (go != null)
+        Engine.Frame(() =>
         {
-            var slider = go.GetComponent<Slider>();
-            var input = go.GetComponent<InputField>();
+            var slider = go?.GetComponent<Slider>();
+            var input = go?.GetComponent<InputField>();
             if (slider != null) Guard(() => slider.value = float.Parse(words[2], CultureInfo.InvariantCulture));
             if (input != null) Guard(() => input.text = words[2]);
-        }
-        Engine.Frame();
+        });
     }
 }
