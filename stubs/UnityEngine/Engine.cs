@@ -69,7 +69,9 @@ namespace UnityEngine
             foreach (var root in roots.ToArray()) Wake(root);
         }
 
-        public static void Frame(bool down = false, bool held = false, bool up = false, bool esc = false)
+        /// <summary>One frame; the player's input, if any, is handled after the Starts, as Unity's
+        /// event system does.</summary>
+        public static void Frame(Action input = null, bool down = false, bool held = false, bool up = false, bool esc = false)
         {
             mouse_down = down; mouse = held || down; mouse_up = up; escape = esc;
             var all = Active<Behaviour>();
@@ -81,6 +83,7 @@ namespace UnityEngine
                     Call(b, "Start");
                 }
             }
+            input?.Invoke();
             foreach (var b in all) if (b.started && Live(b)) Call(b, "FixedUpdate");
             foreach (var b in all) if (b.started && Live(b)) Call(b, "Update");
             foreach (var i in invokes.Where(i => i.due <= time + 1e-4f).ToList())
