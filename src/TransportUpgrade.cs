@@ -43,8 +43,8 @@ public class TransportUpgrade : MonoBehaviour {
         // The truck count is capped at 3.
         if(num_of_trucks<3)
         {
-            long n = Database.GetLong("num_of_trucks" + num_of_trucks,0);
             num_of_trucks++;
+            Database.SetLong("num_of_trucks", num_of_trucks - 1);
         }
         RelativeUpdate();
     }

@@ -75,11 +75,13 @@ public static class Steps
         return string.Join(" ", names);
     }
 
-    /// <summary>A second start on a new day: the daily reward is claimed on the way to the mine.</summary>
+    /// <summary>A second start on a new day: the daily reward, and any offline earning, are claimed
+    /// on the way to the mine.</summary>
     public static Play Return(this Play play)
     {
         var next = play.Restart();
         next.Do("wait 1.2", "tap Claim", "wait 1.2");
+        if (Engine.scene == "OfflineEarning") next.Do("tap Claim", "wait 1.2");
         Assert.Equal("Mining", Engine.scene);
         return next;
     }
