@@ -4,21 +4,10 @@ using Xunit;
 /// <summary>The mine and the trucks: digging, deliveries, boosts and the bonus spider.</summary>
 public class MineTests
 {
-    // The Mining scene with one robot of the level working in the mine.
-    static Play Digging(int level)
-    {
-        var play = Play.Mining();
-        Play.Find<Factory>().gift_time = 600;
-        play.BuySlot();
-        Play.Find<QuickAdd>().robot_number = level;
-        play.Do("tap QuickAdd/Add", "drag MainCanvas/Factory/0 Mine");
-        return play;
-    }
-
     [Fact]
     public void J13_robots_deliver_seconds_times_capacity_to_the_storage()
     {
-        var play = Digging(1);
+        var play = Steps.Working(1);
         Assert.DoesNotContain("Truck1/hint", play.Show());
         play.Do("wait 1");
         long first = Storage.storage;
@@ -66,7 +55,7 @@ public class MineTests
     [Fact]
     public void J15_a_transport_upgrade_raises_capacity_and_trucks_and_is_kept()
     {
-        var play = Digging(3);
+        var play = Steps.Working(3);
         Assert.Contains("MainCanvas/Transport/hint", play.Show());
         play.Do("tap Transport", "wait 0.6", "tap UpgradeMenu(Clone)/Upgrade", "tap UpgradeMenu(Clone)/Confirm/Buy", "wait 0.6");
         Assert.Equal(35, ItemPrice.transport_capecity);
@@ -88,7 +77,7 @@ public class MineTests
     [Fact]
     public void J16_a_video_boosts_the_mine_five_times_for_a_minute()
     {
-        var play = Digging(1);
+        var play = Steps.Working(1);
         play.Do("wait 1");
         var output = play.Do("tap Mine", "wait 0.6", "tap Boost(Clone)/Watch", "wait 1.5");
         Assert.Contains("video ad played", output);
@@ -110,7 +99,7 @@ public class MineTests
     [Fact]
     public void J17_diamonds_buy_two_minutes_of_double_speed()
     {
-        var play = Digging(1);
+        var play = Steps.Working(1);
         var truck = Play.Find<Truck>();
         play.Do("tap EarnBoost", "tap EarnBoost");
         Assert.Equal(4, DiamondManager.diamonds);

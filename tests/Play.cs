@@ -86,6 +86,18 @@ public static class Steps
         return next;
     }
 
+    /// <summary>Mining with one robot of the level made (so the best level is at least that) and
+    /// working in the mine; no gift comes in the way.</summary>
+    public static Play Working(int level)
+    {
+        var play = Play.Mining();
+        Play.Find<Factory>().gift_time = 600;
+        play.BuySlot();
+        Play.Find<QuickAdd>().robot_number = level;
+        play.Do("tap QuickAdd/Add", "drag MainCanvas/Factory/0 Mine", "wait 0.1");
+        return play;
+    }
+
     public static void BuySlot(this Play play)
     {
         play.Do("tap " + Play.Find<Tools>().name, "wait 0.6", "tap Factory(Clone)/Buy", "wait 0.6");

@@ -6,21 +6,10 @@ using Xunit;
 /// <summary>The jobs behind the Mining scene's other buttons and dialogs.</summary>
 public class ScreenTests
 {
-    // Mining with a robot of the level made (so the Quest button shows from level 3) and working.
-    static Play Reached(int level)
-    {
-        var play = Play.Mining();
-        Play.Find<Factory>().gift_time = 600;
-        play.BuySlot();
-        Play.Find<QuickAdd>().robot_number = level;
-        play.Do("tap QuickAdd/Add", "drag MainCanvas/Factory/0 Mine", "wait 0.1");
-        return play;
-    }
-
     [Fact]
     public void J21_J30_twenty_digs_complete_a_daily_quest_for_diamonds()
     {
-        var play = Reached(3);
+        var play = Steps.Working(3);
         Assert.Contains("MainCanvas/Quest [button]", play.Show());
         play.Do("wait 26");
         Assert.Equal(20, Database.GetLong("daily3"));
@@ -39,7 +28,7 @@ public class ScreenTests
     [Fact]
     public void J22_J30_robots_made_of_a_level_reach_the_achievement_goals()
     {
-        var play = Reached(3);
+        var play = Steps.Working(3);
         Play.Find<QuickAdd>().robot_number = 1;
         play.BuySlot();
         for (int i = 0; i < 10; i++) play.Do("tap QuickAdd/Add", "drag MainCanvas/Factory/1 Bin");
@@ -190,7 +179,7 @@ public class ScreenTests
     [Fact]
     public void J30_the_badge_sums_quest_and_achievement_counts_and_keeps_them()
     {
-        var play = Reached(3);
+        var play = Steps.Working(3);
         for (int i = 0; i < 10; i++) Achivement.AddAchievement(2);
         for (int i = 0; i < 20; i++) DailyQuest.AddDigg(2);
         Assert.Contains("MainCanvas/Quest/Badge/count: 2", play.Show());
