@@ -105,12 +105,13 @@ public static class Phone
     static string PathOf(Transform t)
     {
         var steps = new List<string>();
-        for (; t != null; t = t.parent)
+        for (; t.parent != null; t = t.parent)
         {
-            var siblings = t.parent == null ? Roots() : Enumerable.Range(0, t.parent.childCount).Select(t.parent.GetChild).ToList();
+            var siblings = Enumerable.Range(0, t.parent.childCount).Select(t.parent.GetChild);
             bool unique = siblings.Count(s => s.name == t.name) == 1 && !int.TryParse(t.name, out _);
-            steps.Insert(0, unique || t.parent == null ? t.name : t.GetSiblingIndex().ToString());
+            steps.Insert(0, unique ? t.name : t.GetSiblingIndex().ToString());
         }
+        steps.Insert(0, t.name);
         return string.Join("/", steps);
     }
 
@@ -148,6 +149,13 @@ public static class Phone
     static void Send<T>(GameObject go, Action<T> call)
     {
         foreach (var h in Handlers<T>(go)) Guard(() => call(h));
+    }
+
+    // Every handler of type T from go up to the root, as pointer enter and exit reach them.
+    static void SendUp<T>(GameObject go, Action<T> call)
+    {
+        for (var t = go?.transform; t != null; t = t.parent)
+            foreach (var h in t.gameObject.GetComponents<T>()) Guard(() => call(h));
     }
 
     // The player's input never stops the game: an error is logged, as Unity's event system does.
@@ -196,18 +204,13 @@ public static class Phone
                 if (i == 3 && (to = Find(words[2])) != null)
                 {
                     data.position = to.transform.position;
-                    for (var t = to.transform; t != null; t = t.parent)
-                        foreach (var h in t.gameObject.GetComponents<IPointerEnterHandler>()) Guard(() => h.OnPointerEnter(data));
+                    SendUp<IPointerEnterHandler>(to, h => h.OnPointerEnter(data));
                 }
                 Send<IDragHandler>(from, h => h.OnDrag(data));
             }, held: true);
         }
         Engine.Frame(() => Send<IEndDragHandler>(from, h => h.OnEndDrag(data)), up: true);
-        Engine.Frame(() =>
-        {
-            for (var t = to?.transform; t != null; t = t.parent)
-                foreach (var h in t.gameObject.GetComponents<IPointerExitHandler>()) Guard(() => h.OnPointerExit(data));
-        });
+        Engine.Frame(() => SendUp<IPointerExitHandler>(to, h => h.OnPointerExit(data)));
     }
 
     /// <summary>Moves a slider or types into an input field.</summary>

@@ -150,7 +150,7 @@ namespace UnityEngine
                 if (!prefabs.ContainsKey(path)) return null;
                 var prefab = Build(prefabs[path]);
                 roots.Remove(prefab);
-                prefab.asset = true;
+                prefab.prefab = path;
                 assets[path] = prefab;
                 return prefab;
             }
@@ -170,8 +170,7 @@ namespace UnityEngine
         /// <summary>A prefab's copy: its builder runs again, then the copy wakes where it lands.</summary>
         internal static GameObject Clone(GameObject original, Transform parent, Vector3? position)
         {
-            var path = assets.First(a => a.Value == original).Key;
-            var copy = Build(prefabs[path]);
+            var copy = Build(prefabs[original.prefab]);
             copy.name = original.name + "(Clone)";
             if (parent != null) copy.transform.parent = parent;
             if (position.HasValue) copy.transform.position = position.Value;

@@ -49,7 +49,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal List<Component> components = new List<Component>();
-        internal bool asset;
+        internal string prefab;
         public string tag = "Untagged";
         public bool activeSelf { get; private set; } = true;
         public Transform transform { get; }
