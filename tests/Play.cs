@@ -102,9 +102,4 @@ public static class Steps
     {
         play.Do("tap " + Play.Find<Tools>().name, "wait 0.6", "tap Factory(Clone)/Buy", "wait 0.6");
     }
-
-    public static void BuyRobot(this Play play, int level)
-    {
-        play.Do("tap AddRobot(Clone)", "wait 0.6", "tap SelectRobot(Clone)/Robot" + level + "/coin", "tap SelectRobot(Clone)/Close", "wait 0.6");
-    }
 }
