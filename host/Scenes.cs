@@ -111,8 +111,9 @@ public static class Scenes
         });
         var quest = Make.Button("Quest", canvas, game.Quest, false);
         Make.Add<QuestEnableAt>(Make.Obj("QuestEnableAt", canvas), q => q.quest = quest.gameObject);
+        // The counter wakes with the scene; its badge shows once the Quest button does.
         var badge = Make.Obj("Badge", quest.transform);
-        Make.Add<NotificationCounter>(badge, n =>
+        Make.Add<NotificationCounter>(Make.Obj("NotificationCounter", canvas), n =>
         {
             n.img = badge.transform;
             n.count_txt = Make.Text("count", badge.transform);
