@@ -71,3 +71,21 @@ public class DragRelay : MonoBehaviour, IDragHandler
         on_drag();
     }
 }
+
+/// <summary>
+/// What a Unity clip that turns an object on or off does: the clip's events show or hide target.
+/// </summary>
+public class ClipShows : MonoBehaviour
+{
+    public GameObject target;
+
+    public void Appear()
+    {
+        target.SetActive(true);
+    }
+
+    public void Disappear()
+    {
+        target.SetActive(false);
+    }
+}

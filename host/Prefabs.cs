@@ -19,6 +19,13 @@ public static class Prefabs
         miner.default_clip = Clip(2f, true, (0.1f, "PlayPartical"), (0.5f, "StartWalk"), (1f, "InitTransport"), (1.5f, "StopWalk"));
         Engine.RegisterAsset("Miner", miner);
 
+        // The spider: "get" brings it on the screen, "back" and "reward" take it off.
+        var spider = new RuntimeAnimatorController();
+        spider.clips["get"] = Clip(1f, false, (0f, "Appear"));
+        spider.clips["back"] = Clip(1f, false, (1f, "Disappear"));
+        spider.clips["reward"] = Clip(0.5f, false, (0.5f, "Disappear"));
+        Engine.RegisterAsset("Spider", spider);
+
         Engine.RegisterPrefab("Prefabs/Tools", Tools);
         Engine.RegisterPrefab("Prefabs/AddRobot", () =>
         {

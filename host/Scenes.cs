@@ -213,10 +213,13 @@ public static class Scenes
             e.timer = Make.Text("time", Make.Obj("timer", boost.transform, false).transform);
         });
 
-        var spider = Make.Button("Spider", canvas);
-        var bonus = Make.Add<Spider>(spider.gameObject, s =>
+        // Spider runs on its track; the clips bring the tappable spider on and off the screen.
+        var track = Make.Obj("SpiderTrack", canvas);
+        var spider = Make.Button("Spider", track.transform, null, false);
+        Make.Add<ClipShows>(track, c => c.target = spider.gameObject);
+        var bonus = Make.Add<Spider>(track, s =>
         {
-            s.anim = Make.Animator(spider.gameObject);
+            s.anim = Make.Animator(track, "Spider");
             s.g = Make.Text("hint", spider.transform, "Tap the spider!").gameObject;
             s.g.SetActive(false);
         });

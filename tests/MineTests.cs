@@ -123,19 +123,25 @@ public class MineTests
     public void J19_the_spider_gives_diamonds_when_tapped_and_leaves_when_not()
     {
         var play = Play.Mining();
+        play.Do("tap Spider", "wait 2.1");
+        Assert.DoesNotContain("Spider", play.Show());
         play.Do("wait 80");
-        Assert.Contains("MainCanvas/Spider/hint: Tap the spider!", play.Show());
-        play.Do("tap Spider", "wait 2.1", "tap VideoReward(Clone)/Watch", "wait 2");
+        Assert.Contains("MainCanvas/SpiderTrack/Spider/hint: Tap the spider!", play.Show());
+        play.Do("tap Spider", "wait 2.1");
+        Assert.DoesNotContain("/Spider", play.Show());
+        play.Do("tap VideoReward(Clone)/Watch", "wait 2");
         Assert.Equal(10, DiamondManager.diamonds);
-        Assert.DoesNotContain("Spider/hint", play.Show());
 
         play.Do("wait 80", "tap Spider", "wait 2.1");
         Assert.Contains("VideoReward3(Clone)", play.Show());
         play.Do("tap VideoReward3(Clone)/Watch", "wait 2");
         Assert.Equal(13, DiamondManager.diamonds);
 
-        var output = play.Do("wait 80", "wait 13.5");
+        play.Do("wait 80");
+        Assert.Contains("MainCanvas/SpiderTrack/Spider [button]", play.Show());
+        var output = play.Do("wait 13.5");
         Assert.Contains("interstitial ad shown", output);
+        Assert.DoesNotContain("/Spider", play.Show());
     }
 
     [Fact]
