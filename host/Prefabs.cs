@@ -114,7 +114,9 @@ public static class Prefabs
             q.fill = Make.Image("fill", row.transform);
             q.hint_text = Make.Text("progress", row.transform);
             q.btn_image = claim.GetComponent<Image>();
-            q.claim_text = Make.Text("label", claim.transform, "Claim").gameObject;
+            // A claimed row hides its claim button, which then takes no tap.
+            Make.Text("label", claim.transform, "Claim");
+            q.claim_text = claim.gameObject;
             q.coast_txt = Make.Text("reward", claim.transform);
             q.gb = Make.Text("done", row.transform, "Claimed").gameObject;
             q.gb.SetActive(false);

@@ -23,6 +23,12 @@ public class ScreenTests
         Assert.Equal(5 + 4, DiamondManager.diamonds);
         Assert.Contains("Quest(Clone)/Daily/2/done: Claimed", play.Show());
         Assert.DoesNotContain("Badge", play.Show());
+
+        // A claimed row pays once, also in a dialog opened again.
+        play.Do("tap Quest(Clone)/Daily/2/claim", "tap Quest(Clone)/Close", "wait 0.6", "tap Quest", "wait 0.6");
+        play.Do("tap Quest(Clone)/Daily/2/claim", "wait 0.1");
+        Assert.Equal(5 + 4, DiamondManager.diamonds);
+        Assert.DoesNotContain("Badge", play.Show());
     }
 
     [Fact]
