@@ -59,7 +59,8 @@ public static class Phone
         return !Engine.quit;
     }
 
-    /// <summary>The scene's name, then each active object that shows a text or takes input.</summary>
+    /// <summary>The scene's name, then each active object that shows a text, a picture or a bar, or
+    /// takes input.</summary>
     static void Show()
     {
         Engine.Out.WriteLine("scene: " + Engine.scene);
@@ -68,16 +69,29 @@ public static class Phone
 
     static string Describe(Transform t)
     {
-        var line = PathOf(t);
+        var line = PathOf(t) + Marks(t);
+        var text = t.GetComponent<Text>();
+        if (text != null && text.enabled) line += ": " + text.text.Replace("\n", " | ");
+        return line;
+    }
+
+    // What takes input, and the picture and fill that an image shows.
+    static string Marks(Transform t)
+    {
+        var marks = "";
         var button = t.GetComponent<Button>();
         var slider = t.GetComponent<Slider>();
         var input = t.GetComponent<InputField>();
-        var text = t.GetComponent<Text>();
-        if (button != null) line += button.enabled ? " [button]" : " [button off]";
-        if (slider != null) line += " [slider] " + slider.value.ToString(CultureInfo.InvariantCulture);
-        if (input != null) line += " [input] " + input.text;
-        if (text != null && text.enabled) line += ": " + text.text.Replace("\n", " | ");
-        return line;
+        var image = t.GetComponent<Image>();
+        if (button != null) marks += button.enabled ? " [button]" : " [button off]";
+        if (slider != null) marks += " [slider] " + slider.value.ToString(CultureInfo.InvariantCulture);
+        if (input != null) marks += " [input] " + input.text;
+        if (t.GetComponent<IPointerClickHandler>() != null) marks += " [tap]";
+        if (t.GetComponent<IDragHandler>() != null) marks += " [drag]";
+        if (image == null || !image.enabled) return marks;
+        if (image.sprite != null) marks += " [image] " + image.sprite.name;
+        if (image.fillAmount < 1) marks += " [fill] " + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture);
+        return marks;
     }
 
     static IEnumerable<Transform> Visible()
@@ -91,7 +105,7 @@ public static class Phone
     {
         // Inactive, or scaled to nothing: not on the screen.
         if (!t.gameObject.activeSelf || t.localScale.x == 0) return;
-        if (t.GetComponent<Text>() != null || t.GetComponent<Selectable>() != null) res.Add(t);
+        if (t.GetComponent<Text>() != null || Marks(t) != "") res.Add(t);
         foreach (Transform child in t) Walk(child, res);
     }
 
