@@ -14,7 +14,7 @@ public class OfflineEarning : MonoBehaviour
 
 	private void Start()
 	{
-		// With no saved value the span counts from the reference date itself.
+		// The span counts from the minute last saved: the first start, a claim, or Mine's record.
 		long @long = Database.GetLong("total_minuts", 0L);
 		long minuts = OfflineEarning.GetMinuts();
 		this.span_time = minuts - @long;

@@ -16,6 +16,7 @@ public class Splash : MonoBehaviour {
             Invoke("Loadgame", 1f);
             Database.Set("next_play", true);
             Database.Set("skip1", true);
+            Database.SetLong("total_minuts", OfflineEarning.GetMinuts());
         }
         else
         {

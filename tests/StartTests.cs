@@ -38,6 +38,18 @@ public class StartTests
     }
 
     [Fact]
+    public void J1_J3_a_first_session_of_seconds_earns_nothing_offline()
+    {
+        var play = Steps.Working(1);
+        play.Do("wait 5");
+        play = play.Restart();
+        play.Do("wait 1.2");
+        Assert.Equal("DailyReward", Engine.scene);
+        play.Do("tap Claim", "wait 1.2");
+        Assert.Equal("Mining", Engine.scene);
+    }
+
+    [Fact]
     public void J2_the_claim_pays_the_day_marks_it_and_keeps_quests_once()
     {
         var play = Returning(10, 8, 20200101);
