@@ -46,6 +46,7 @@ public class PlayerRank : MonoBehaviour
 		gameObject.GetComponent<LerpTo>().v = base.transform.position;
 		// Points are 1.5^(id-1), truncated: id 1 gives 1, id 3 gives 2, id 5 gives 5. An id of 1
 		// or less gives 1.
+		int level = id;
 		id--;
 		float num = 1f;
 		while (id > 0)
@@ -65,7 +66,7 @@ public class PlayerRank : MonoBehaviour
 			Database.SetLong("current_rank_amount", PlayerRank.current_amount);
 			Database.SetLong("current_rank", PlayerRank.rank - 1L);
 			base.Invoke("pop", 1f);
-			if ((long)id == Database.GetLong("rorbotlevel", 0L))
+			if ((long)level == Database.GetLong("rorbotlevel", 0L))
 			{
 				// The timer is the delay before the RankUp dialog opens.
 				this.timer = 3f;

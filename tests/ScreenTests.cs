@@ -81,14 +81,17 @@ public class ScreenTests
         for (int i = 0; i < 4; i++) play.BuySlot();
         Play.Find<QuickAdd>().robot_number = 5;
         for (int i = 0; i < 4; i++) play.Do("tap QuickAdd/Add");
+        Database.SetLong("quota_rate_us", 2);
         // 1.5^5 points for each level 6 made: 7, then 14 of the target 10.
-        play.Do("drag MainCanvas/Factory/0 MainCanvas/Factory/1", "drag MainCanvas/Factory/2 MainCanvas/Factory/3", "wait 1.2");
+        play.Do("drag MainCanvas/Factory/0 MainCanvas/Factory/1", "drag MainCanvas/Factory/2 MainCanvas/Factory/3", "wait 2");
         Assert.Equal(2, PlayerRank.rank);
         Assert.Equal(4, PlayerRank.current_amount);
         Assert.Equal(20, PlayerRank.target_amount);
         Assert.Contains("MainCanvas/Rank/rank: 2", play.Show());
 
-        play.Do("tap RateUs(Clone)/Cancel", "wait 0.6", "tap RateUs(Clone)/Cancel", "wait 2.5");
+        // A merge that made the best level opens RankUp after 3 s.
+        Assert.DoesNotContain("RankUp(Clone)", play.Show());
+        play.Do("wait 1");
         Assert.Contains("RankUp(Clone)/rank: 2", play.Show());
         // Above level 5 the reward is 2^(level - 4).
         Assert.Contains("RankUp(Clone)/reward: 4", play.Show());
