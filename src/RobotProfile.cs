@@ -39,6 +39,7 @@ public class RobotProfile : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
 
     void Awake()
     {
+        CardRecorder.max_power = Database.GetLong("max_power", 0);
         if (id > max_robot)
         {
             Database.SetLong("rorbotlevel", id);
@@ -170,6 +171,7 @@ public class RobotProfile : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
         if (m.power > CardRecorder.max_power)
         {
             CardRecorder.max_power = m.power;
+            Database.SetLong("max_power", m.power);
         }
     }
 

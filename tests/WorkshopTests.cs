@@ -66,6 +66,22 @@ public class WorkshopTests
     }
 
     [Fact]
+    public void J6_coin_prices_stay_pinned_to_the_highest_mine_power_after_a_restart()
+    {
+        var play = Steps.Working(3);
+        play.Do("tap MainCanvas/Factory/0", "wait 0.2", "drag MainCanvas/Factory/0 Bin", "wait 1");
+        play = play.Return();
+        Play.Find<Factory>().gift_time = 600;
+        CoinManager.AddCoins(1000000);
+        for (int i = 0; i < 8; i++) play.BuySlot();
+        play.Do("tap AddRobot(Clone)", "wait 0.6");
+        // The eighth purchase passes 200 and pins the price at 8 x 16; the ninth keeps it.
+        for (int i = 0; i < 9; i++) play.Do("tap SelectRobot(Clone)/Robot1/coin", "wait 0.1");
+        Assert.Contains("SelectRobot(Clone)/Robot1/coin/price: 128", play.Show());
+        Assert.True(Database.Is("dlt"));
+    }
+
+    [Fact]
     public void J7_quick_add_keeps_the_level_in_range_and_needs_a_free_slot()
     {
         var play = Play.Mining();
