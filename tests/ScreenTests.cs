@@ -57,10 +57,7 @@ public class ScreenTests
     [Fact]
     public void J22_J30_the_tenth_robot_of_a_level_counts_before_the_quest_button_shows()
     {
-        var play = Play.Mining();
-        Play.Find<Factory>().gift_time = 600;
-        CoinManager.AddCoins(1000000);
-        for (int i = 0; i < 10; i++) play.BuySlot();
+        var play = WorkshopTests.Workshop(10);
         play.Do("tap AddRobot(Clone)", "wait 0.6");
         for (int i = 0; i < 11; i++) play.Do("tap SelectRobot(Clone)/Robot1/coin", "wait 0.1");
         play.Do("wait 0.6");

@@ -98,7 +98,7 @@ public class WorkshopTests
         Assert.Equal("Profile24 Tools", Steps.Workshop());
     }
 
-    static Play Workshop(int slots, params int[] robots)
+    public static Play Workshop(int slots, params int[] robots)
     {
         var play = Play.Mining();
         // No gift comes in the way while the workshop is set up.
