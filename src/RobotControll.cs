@@ -115,6 +115,8 @@ public class RobotControll : MonoBehaviour
 	{
 		this.anim.speed = this.base_speed;
 		this.anim2.speed = this.anim.speed;
+		// Update doubles the speed again while the mine boost still runs.
+		this.boosted = false;
 		this.busy = false;
 	}
 }
