@@ -17,8 +17,8 @@ public class DailyQuestLoader : MonoBehaviour
         me = transform.parent;
         dr_lst = new List<DailyQuest>();
 
-        // Fixes the range the same way as AddDigg so both agree.
-        if (!DailyQuest.initiated)
+        // Fixes the range the same way as AddDigg so both agree, once level 3 robots exist.
+        if (!DailyQuest.initiated && RobotProfile.max_robot >= 3)
         {
             DailyQuest.initiated = true;
             DailyQuest.initiated_max_robot = RobotProfile.max_robot;
