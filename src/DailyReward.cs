@@ -71,7 +71,7 @@ public class DailyReward : MonoBehaviour {
         long diff = now_mint - prev_min;
         float earn = diff * Database.GetFloat("power", 0);
         earn /= 10f;
-        int bar = (int)earn;
+        long bar = (long)earn;
 
 
         // The skip1 flag keeps quest progress over one reset, then is cleared.

@@ -94,7 +94,7 @@ public class Mine : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                     speed_money *= 5;
                 }
 
-                mine_speed.text = ItemPrice.Cash((int)(power * speed_money)) + "/S";
+                mine_speed.text = ItemPrice.Cash((long)(power * speed_money)) + "/S";
                 Database.SetLong("power", power);
 
                 // i counts slots before the empty one, so it is the index of the slot being
@@ -128,7 +128,7 @@ public class Mine : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
             earning_slider.fillAmount = 1f;
             timer_txt.text = ToTime((int)boost);
             // This text is overwritten a few lines below by the multiplier calculation.
-            mine_speed.text = ItemPrice.Cash((int)(power * 1.15f)) + "/S";
+            mine_speed.text = ItemPrice.Cash((long)(power * 1.15f)) + "/S";
 
              AudioManager.Fx("boost");
 
@@ -145,7 +145,7 @@ public class Mine : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                 speed_money *= 5;
             }
 
-            mine_speed.text = ItemPrice.Cash((int)(power * speed_money)) + "/S";
+            mine_speed.text = ItemPrice.Cash((long)(power * speed_money)) + "/S";
         booster.SetActive (true);
     }
 
@@ -187,7 +187,7 @@ public class Mine : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
             speed_money *= 5;
         }
 
-        mine_speed.text = ItemPrice.Cash((int)(power * speed_money)) + "/S";
+        mine_speed.text = ItemPrice.Cash((long)(power * speed_money)) + "/S";
 
         booster.SetActive(true);
     }
@@ -229,7 +229,7 @@ public class Mine : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
             speed_money *= 5;
         }
 
-        mine_speed.text = ItemPrice.Cash((int)(power * speed_money)) + "/S";
+        mine_speed.text = ItemPrice.Cash((long)(power * speed_money)) + "/S";
         tu.RelativeUpdate();
 
         Destroy(real_mine.GetChild(mine_index).GetChild(0).gameObject);
@@ -289,7 +289,7 @@ public class Mine : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                     speed_money *= 5;
                 }
 
-                mine_speed.text = ItemPrice.Cash((int)(power * speed_money)) + "/S";
+                mine_speed.text = ItemPrice.Cash((long)(power * speed_money)) + "/S";
 
                 // The booster stays visible while the other boost is still running.
                 if (boost2 <= 0)
@@ -320,7 +320,7 @@ public class Mine : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                     speed_money *= 5;
                 }
 
-                mine_speed.text = ItemPrice.Cash((int)(power * speed_money)) + "/S";
+                mine_speed.text = ItemPrice.Cash((long)(power * speed_money)) + "/S";
 
 
                 if (boost <= 0)

@@ -32,7 +32,7 @@ public class Splash : MonoBehaviour {
 
                 final_power /= 10;
 
-                int power_int = ((int)(final_power));
+                long power_int = ((long)(final_power));
 
                 
                 // Opens earnings when at least one whole coin was earned, as DailyReward.Next
