@@ -364,11 +364,15 @@ public class Mine : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         power += ItemPrice.RobotCapacity(robot_id);
         display_robot.text = num_of_robots.ToString();
 
-        // Here any active free boost counts as 2x, and the paid boost is not considered.
+        // The paid boost doubles speed and the free boost multiplies by five, as in Digg.
         int speed_money = 1; /*normal speed*/
-        if (boost > 0)
+        if (boost2 > 0)
         {
             speed_money = 2;
+        }
+        if (boost > 0)
+        {
+            speed_money *= 5;
         }
         mine_speed.text = ItemPrice.Cash(power * speed_money) + "/S";
 
