@@ -17,14 +17,14 @@ public class offseteditor : MonoBehaviour {
     // Update is called once per frame
     void Update ()
     {
-        // Scrolls the texture vertically; a negative dir never reaches the wrap below.
+        // Scrolls the texture vertically, either way as dir says.
         offset += Time.deltaTime * dir;
 
         v.y = offset;
 
 
-        // Wraps at 1, which tiles to the same look, so the offset never grows without bound.
-        if (offset >= 1f)
+        // Wraps at 1 or -1, which tile to the same look, so the offset never grows without bound.
+        if (offset >= 1f || offset <= -1f)
         {
             v.y = 0f;
             offset = 0f;
