@@ -81,6 +81,7 @@ public class AddRobot : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 
     void Release()
     {
-        ar = null;
+        // A slot entered meanwhile keeps its place.
+        if (ar == this) ar = null;
     }
 }

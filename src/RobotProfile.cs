@@ -187,6 +187,7 @@ public class RobotProfile : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
 
     void Release()
     {
-        target = null;
+        // A card entered meanwhile stays the target.
+        if (target == this) target = null;
     }
 }
