@@ -80,15 +80,15 @@ public class Spider : MonoBehaviour {
 
         tutorial_mode = false;
         
-        // The hint appears two seconds after arrival, and only until the spider key has been saved
-        // once.
+        // The hint appears two seconds after arrival if the spider is not tapped by then, and only
+        // until the spider key has been saved once.
         Invoke("SetTutorial", 2);
         back_timer = 10;
     }
 
     void SetTutorial()
     {
-        if(!Database.Is("spider"))
+        if(!Database.Is("spider") && !claimed)
         {
             tutorial_mode = true;
             g.SetActive(true);
