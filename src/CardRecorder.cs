@@ -14,6 +14,7 @@ public class CardRecorder : MonoBehaviour {
     void Awake()
     {
         me = this;
+        max_power = Database.GetLong("max_power", 0);
         if (Database.HasKey("num_of_cards"))
         {
             ApplyRecording();

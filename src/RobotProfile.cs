@@ -39,7 +39,6 @@ public class RobotProfile : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
 
     void Awake()
     {
-        CardRecorder.max_power = Database.GetLong("max_power", 0);
         if (id > max_robot)
         {
             Database.SetLong("rorbotlevel", id);
