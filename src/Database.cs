@@ -192,14 +192,14 @@ public class Database : MonoBehaviour
         }
     }
 
-    public static bool HasKey(string numOfCards)
+    public static bool HasKey(string key)
     {
         if(MasterTable == null)
         {
             MasterTable = GetTable();
         }
 
-        return MasterTable.ContainsKey(numOfCards);
+        return MasterTable.ContainsKey(key);
     }
 
     /// <summary>
