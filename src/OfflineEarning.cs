@@ -15,13 +15,13 @@ public class OfflineEarning : MonoBehaviour
 	private void Start()
 	{
 		// The span counts from the minute last saved: the first start, a claim, or Mine's record.
-		long @long = Database.GetLong("total_minuts", 0L);
+		long prev_min = Database.GetLong("total_minuts", 0L);
 		long minuts = OfflineEarning.GetMinuts();
-		this.span_time = minuts - @long;
+		this.span_time = minuts - prev_min;
 		// Coins = minutes × power / 10, truncated: 120 minutes at power 0.5 gives 6 coins.
-		float @float = (float)this.span_time * Database.GetFloat("power", 0f);
-		@float /= 10f;
-		this.coin_count = (long)@float;
+		float earn = (float)this.span_time * Database.GetFloat("power", 0f);
+		earn /= 10f;
+		this.coin_count = (long)earn;
 		this.show_amount.text = "+" + ItemPrice.Cash(this.coin_count);
 	}
 
@@ -34,15 +34,15 @@ public class OfflineEarning : MonoBehaviour
 
 	public void Claim()
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/MakeCoins"), base.transform.position, Quaternion.identity, base.transform);
-		gameObject.transform.GetChild(3).GetChild(0).GetComponent<Text>().text = ItemPrice.Cash(this.coin_count);
+		GameObject gb = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/MakeCoins"), base.transform.position, Quaternion.identity, base.transform);
+		gb.transform.GetChild(3).GetChild(0).GetComponent<Text>().text = ItemPrice.Cash(this.coin_count);
 		CoinManager.AddCoins(this.coin_count);
 		AudioManager.Fx("Coin");
 		// Saving the current minute makes the next span start at this claim.
 		Database.SetLong("total_minuts", OfflineEarning.GetMinuts());
 		// Stops Update, so Escape cannot claim a second time.
 		base.enabled = false;
-		UnityEngine.Object.Destroy(gameObject, 1f);
+		UnityEngine.Object.Destroy(gb, 1f);
 		base.Invoke("Next", 1f);
 		this.btn.SetActive(false);
 	}

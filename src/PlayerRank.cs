@@ -42,8 +42,8 @@ public class PlayerRank : MonoBehaviour
 
 	public void Add(Vector3 v, int id)
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Star"), v, Quaternion.identity, base.transform.parent);
-		gameObject.GetComponent<LerpTo>().v = base.transform.position;
+		GameObject gb = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Star"), v, Quaternion.identity, base.transform.parent);
+		gb.GetComponent<LerpTo>().v = base.transform.position;
 		// Points are 1.5^(id-1), truncated: id 1 gives 1, id 3 gives 2, id 5 gives 5. An id of 1
 		// or less gives 1.
 		int level = id;

@@ -14,14 +14,14 @@ public class RankUp : MonoBehaviour
 		// 3 gems up to robot level 5. Above that, derived from RobotCapacity2(level - 3). Granted
 		// on every Start.
 		this.price = 3L;
-		long @long = Database.GetLong("rorbotlevel", 0L);
-		if (@long > 5L)
+		long lvl = Database.GetLong("rorbotlevel", 0L);
+		if (lvl > 5L)
 		{
-			@long -= 3L;
-			@long = ItemPrice.RobotCapacity2((int)@long);
-			@long = ItemPrice.CashRound2(@long);
-			this.price = @long;
-			this.rank_reward.text = ItemPrice.Cash(@long);
+			lvl -= 3L;
+			lvl = ItemPrice.RobotCapacity2((int)lvl);
+			lvl = ItemPrice.CashRound2(lvl);
+			this.price = lvl;
+			this.rank_reward.text = ItemPrice.Cash(lvl);
 		}
 		DiamondManager.AddDiamonds(this.price);
 		this.rank.Set(PlayerRank.rank);

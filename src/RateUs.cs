@@ -14,11 +14,11 @@ public class RateUs : MonoBehaviour
 
 	public void AddQuota()
 	{
-		long @long = Database.GetLong("quota_rate_us", 0L);
-		@long -= 1L;
+		long quota = Database.GetLong("quota_rate_us", 0L);
+		quota -= 1L;
 		// Cancel gives back one prompt; the quota is kept in 0..2.
-		@long = (long)Mathf.Clamp((float)@long, 0f, 2f);
-		Database.SetLong("quota_rate_us", @long);
+		quota = (long)Mathf.Clamp((float)quota, 0f, 2f);
+		Database.SetLong("quota_rate_us", quota);
 	}
 
 	/// <summary>
@@ -31,13 +31,13 @@ public class RateUs : MonoBehaviour
 		{
 			return;
 		}
-		long @long = Database.GetLong("quota_rate_us", 0L);
-		if (@long > 1L)
+		long quota = Database.GetLong("quota_rate_us", 0L);
+		if (quota > 1L)
 		{
 			return;
 		}
-		@long += 1L;
-		Database.SetLong("quota_rate_us", @long);
+		quota += 1L;
+		Database.SetLong("quota_rate_us", quota);
 		Dialog.Open("RateUs");
 	}
 }
