@@ -71,7 +71,7 @@ public class DailyReward : MonoBehaviour {
         long diff = now_mint - prev_min;
         float earn = diff * Database.GetFloat("power", 0);
         earn /= 10f;
-        long bar = (long)earn;
+        long coin_count = (long)earn;
 
 
         // The skip1 flag keeps quest progress over one reset, then is cleared.
@@ -95,7 +95,7 @@ public class DailyReward : MonoBehaviour {
 
         // Lets the next dig fix a new quest range.
         DailyQuest.initiated = false;
-        if (bar > 0)
+        if (coin_count > 0)
         {
             Application.LoadLevel("OfflineEarning");
         }

@@ -253,13 +253,13 @@ public class Mine : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     /// <summary>
     /// 125 seconds gives "02:05".
     /// </summary>
-    public string ToTime(int boost)
+    public string ToTime(int seconds)
     {
         //Takes seconds and converts it to
         //minut:seconds
 
-        int minut = boost / 60;
-        int second = boost % 60;
+        int minut = seconds / 60;
+        int second = seconds % 60;
 
         return minut.ToString().PadLeft(2, '0') + ":" + second.ToString().PadLeft(2, '0');
     }
@@ -351,9 +351,9 @@ public class Mine : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     /// <summary>
     /// Mine stones without physical robot
     /// </summary>
-    public void DiggAt(long mI)
+    public void DiggAt(long mine_index)
     {
-        Transform robot_slot = real_mine.GetChild((int)mI);
+        Transform robot_slot = real_mine.GetChild((int)mine_index);
 
         num_of_robots++;
         if (!hider.active)
@@ -376,7 +376,7 @@ public class Mine : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
         }
         mine_speed.text = ItemPrice.Cash(power * speed_money) + "/S";
 
-        RobotProfile.rp.assigned_mine = (int) mI;
+        RobotProfile.rp.assigned_mine = (int) mine_index;
 
         //Creates/Digg the physical robot
         GameObject r = Instantiate(Resources.Load<GameObject>("MinerRobot/Robot" + robot_id), robot_slot);

@@ -246,8 +246,8 @@ public class SoundManager : MonoBehaviour {
 
     public void AdjustSound()
     {
-        AudioManager music = FindObjectOfType<AudioManager>();
-        if (music != null) music.AdjustVolume();
+        AudioManager fx = FindObjectOfType<AudioManager>();
+        if (fx != null) fx.AdjustVolume();
     }
 
     public void AllOff()

@@ -28,16 +28,16 @@ public class Splash : MonoBehaviour {
                 long diff = minuts - previous_minuts;
 
                 // Example: 30 minutes at power 2.5 gives 75, then divided by 10 gives 7.5.
-                float final_power = (float)(diff * Database.GetFloat("power", 0));
+                float earn = (float)(diff * Database.GetFloat("power", 0));
 
-                final_power /= 10;
+                earn /= 10;
 
-                long power_int = ((long)(final_power));
+                long coin_count = ((long)(earn));
 
                 
                 // Opens earnings when at least one whole coin was earned, as DailyReward.Next
                 // does: 7.0 and 7.5 open earnings, while 0.5 goes straight to the game.
-                if (power_int > 0)
+                if (coin_count > 0)
                 {
                     Invoke("LoadOfflineEarning", 1f);
                 }
