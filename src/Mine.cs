@@ -102,7 +102,7 @@ public class Mine : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
                 RobotProfile.rp.assigned_mine = i;
 
                 //Creates/Digg the physical robot
-                GameObject r = Instantiate(Resources.Load<GameObject>("MinerRobot/Robot" + robot_id), robot_slot);
+                Instantiate(Resources.Load<GameObject>("MinerRobot/Robot" + robot_id), robot_slot);
                 break;
             }
             i++;

@@ -30,9 +30,7 @@ public class PicSelector : MonoBehaviour
 		this.check.SetActive(true);
 		PlayerProfile.pic_index = this.pic_index;
 		Database.SetLong("pic_index", this.pic_index);
-		UpdateProfilePic[] array = UnityEngine.Object.FindObjectsOfType<UpdateProfilePic>();
-		UpdateProfilePic[] array2 = array;
-		foreach (UpdateProfilePic updateProfilePic in array2)
+		foreach (UpdateProfilePic updateProfilePic in UnityEngine.Object.FindObjectsOfType<UpdateProfilePic>())
 		{
 			updateProfilePic.UpdateImage();
 		}
@@ -57,9 +55,7 @@ public class PicSelector : MonoBehaviour
 		this.check.SetActive(true);
 		PlayerProfile.pic_index = this.pic_index;
 		Database.SetLong("pic_index", this.pic_index);
-		UpdateProfilePic[] array = UnityEngine.Object.FindObjectsOfType<UpdateProfilePic>();
-		UpdateProfilePic[] array2 = array;
-		foreach (UpdateProfilePic updateProfilePic in array2)
+		foreach (UpdateProfilePic updateProfilePic in UnityEngine.Object.FindObjectsOfType<UpdateProfilePic>())
 		{
 			updateProfilePic.UpdateImage();
 		}

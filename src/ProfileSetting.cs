@@ -61,9 +61,7 @@ public class ProfileSetting : MonoBehaviour
 		PlayerProfile.player_name = ProfileSetting.player_name;
 		Database.Set("player_name", ProfileSetting.player_name);
 		// Refreshes every profile display with the new name.
-		UpdateProfilePic[] array = UnityEngine.Object.FindObjectsOfType<UpdateProfilePic>();
-		UpdateProfilePic[] array2 = array;
-		foreach (UpdateProfilePic updateProfilePic in array2)
+		foreach (UpdateProfilePic updateProfilePic in UnityEngine.Object.FindObjectsOfType<UpdateProfilePic>())
 		{
 			updateProfilePic.UpdateImage();
 		}

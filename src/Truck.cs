@@ -280,8 +280,7 @@ public class Truck : MonoBehaviour
         {
             coef *= 5;
         }
-        long a = ItemPrice.transport_capecity * coef;
-        return a;
+        return ItemPrice.transport_capecity * coef;
     }
     public void TurnIsFinished2()
     {
