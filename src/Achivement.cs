@@ -116,7 +116,7 @@ public class Achivement : MonoBehaviour {
 
     public void Claim()
     {
-        GameObject gb = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/MakeDiamonds"), btn.transform.position, Quaternion.identity, DailyQuestLoader.me);
+        GameObject gb = Instantiate(Resources.Load<GameObject>("Prefabs/MakeDiamonds"), btn.transform.position, Quaternion.identity, DailyQuestLoader.me);
         gb.transform.GetChild(3).GetChild(0).GetComponent<Text>().text = ItemPrice.Cash(reward_amount);
         DiamondManager.AddDiamonds(reward_amount);
         Destroy(gb, 1f);

@@ -61,7 +61,7 @@ public class CardRecorder : MonoBehaviour {
 
             if (name.Contains("Profile"))
             {
-                RobotProfile rp = ((GameObject)Instantiate(Resources.Load<GameObject>("RobotProfile/" + name), transform)).GetComponent<RobotProfile>();
+                RobotProfile rp = Instantiate(Resources.Load<GameObject>("RobotProfile/" + name), transform).GetComponent<RobotProfile>();
                 rp.SetState(Database.GetLong("child_status_" + i, 0), Database.GetLong("child_mine_" + i, 0));
             }
             else

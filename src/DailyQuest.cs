@@ -139,7 +139,7 @@ public class DailyQuest : MonoBehaviour {
     public void Claim()
     {
         Database.SetLong("daily_claimed" + robot_id, 1);
-        GameObject gb = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/MakeDiamonds"), btn.transform.position, Quaternion.identity, DailyQuestLoader.me);
+        GameObject gb = Instantiate(Resources.Load<GameObject>("Prefabs/MakeDiamonds"), btn.transform.position, Quaternion.identity, DailyQuestLoader.me);
         gb.transform.GetChild(3).GetChild(0).GetComponent<Text>().text = ItemPrice.Cash(coast);
         Destroy(gb, 1f);
         AudioManager.Fx("Coin");

@@ -32,7 +32,7 @@ public class DailyReward : MonoBehaviour {
 
     public void Claim()
     {
-        GameObject gb = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/MakeDiamonds"), ri.transform.position, Quaternion.identity, transform);
+        GameObject gb = Instantiate(Resources.Load<GameObject>("Prefabs/MakeDiamonds"), ri.transform.position, Quaternion.identity, transform);
         gb.transform.GetChild(3).GetChild(0).GetComponent<Text>().text = ItemPrice.Cash(claim_price);
         DiamondManager.AddDiamonds(claim_price);
         AudioManager.Fx("Coin");

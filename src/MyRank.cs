@@ -8,9 +8,8 @@ public class MyRank : MonoBehaviour
 
     void Start()
     {
-        // Both values are cast to float so the fill is a fraction between them rather than integer
-        // division.
-        img.fillAmount = (float)PlayerRank.current_amount / (float)PlayerRank.target_amount;
+        // Cast to float so the fill is a fraction between them rather than integer division.
+        img.fillAmount = (float)PlayerRank.current_amount / PlayerRank.target_amount;
         rank.text = PlayerRank.rank.ToString();
     }
 

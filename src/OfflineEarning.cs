@@ -19,7 +19,7 @@ public class OfflineEarning : MonoBehaviour
 		long minuts = OfflineEarning.GetMinuts();
 		this.span_time = minuts - prev_min;
 		// Coins = minutes × power / 10, truncated: 120 minutes at power 0.5 gives 6 coins.
-		float earn = (float)this.span_time * Database.GetFloat("power", 0f);
+		float earn = this.span_time * Database.GetFloat("power", 0f);
 		earn /= 10f;
 		this.coin_count = (long)earn;
 		this.show_amount.text = "+" + ItemPrice.Cash(this.coin_count);
@@ -34,7 +34,7 @@ public class OfflineEarning : MonoBehaviour
 
 	public void Claim()
 	{
-		GameObject gb = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/MakeCoins"), base.transform.position, Quaternion.identity, base.transform);
+		GameObject gb = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/MakeCoins"), base.transform.position, Quaternion.identity, base.transform);
 		gb.transform.GetChild(3).GetChild(0).GetComponent<Text>().text = ItemPrice.Cash(this.coin_count);
 		CoinManager.AddCoins(this.coin_count);
 		AudioManager.Fx("Coin");

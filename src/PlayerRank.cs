@@ -25,7 +25,7 @@ public class PlayerRank : MonoBehaviour
 		PlayerRank.current_amount = Database.GetLong("current_rank_amount", 0L);
 		PlayerRank.target_amount = ItemPrice.GetRankTarget();
 		// Bar fill is current / target: 30 of 120 gives 0.25.
-		this.img.fillAmount = (float)PlayerRank.current_amount / (float)PlayerRank.target_amount;
+		this.img.fillAmount = (float)PlayerRank.current_amount / PlayerRank.target_amount;
 		// The rank is stored zero-based and shown one-based, so it is saved as rank - 1.
 		PlayerRank.rank = Database.GetLong("current_rank", 0L) + 1L;
 		this.txt.text = PlayerRank.rank.ToString();
@@ -42,7 +42,7 @@ public class PlayerRank : MonoBehaviour
 
 	public void Add(Vector3 v, int id)
 	{
-		GameObject gb = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Star"), v, Quaternion.identity, base.transform.parent);
+		GameObject gb = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Star"), v, Quaternion.identity, base.transform.parent);
 		gb.GetComponent<LerpTo>().v = base.transform.position;
 		// Points are 1.5^(id-1), truncated: id 1 gives 1, id 3 gives 2, id 5 gives 5. An id of 1
 		// or less gives 1.
@@ -66,7 +66,7 @@ public class PlayerRank : MonoBehaviour
 			Database.SetLong("current_rank_amount", PlayerRank.current_amount);
 			Database.SetLong("current_rank", PlayerRank.rank - 1L);
 			base.Invoke("pop", 1f);
-			if ((long)level == Database.GetLong("rorbotlevel", 0L))
+			if (level == Database.GetLong("rorbotlevel", 0L))
 			{
 				// The timer is the delay before the RankUp dialog opens.
 				this.timer = 3f;
@@ -104,7 +104,7 @@ public class PlayerRank : MonoBehaviour
 
 	private void SetUp()
 	{
-		this.img.fillAmount = (float)PlayerRank.current_amount / (float)PlayerRank.target_amount;
+		this.img.fillAmount = (float)PlayerRank.current_amount / PlayerRank.target_amount;
 		this.txt.text = PlayerRank.rank.ToString();
 	}
 }

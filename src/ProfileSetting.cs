@@ -22,7 +22,7 @@ public class ProfileSetting : MonoBehaviour
 	{
 		this.player_name_input.text = PlayerProfile.player_name;
 		this.rank.text = PlayerRank.rank.ToString();
-		this.img.fillAmount = (float)PlayerRank.current_amount / (float)PlayerRank.target_amount;
+		this.img.fillAmount = (float)PlayerRank.current_amount / PlayerRank.target_amount;
 		this.total_earning.text = ItemPrice.Cash(CoinManager.total_coins);
 	}
 

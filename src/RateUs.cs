@@ -17,7 +17,7 @@ public class RateUs : MonoBehaviour
 		long quota = Database.GetLong("quota_rate_us", 0L);
 		quota -= 1L;
 		// Cancel gives back one prompt; the quota is kept in 0..2.
-		quota = (long)Mathf.Clamp((float)quota, 0f, 2f);
+		quota = (long)Mathf.Clamp(quota, 0f, 2f);
 		Database.SetLong("quota_rate_us", quota);
 	}
 

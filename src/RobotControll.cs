@@ -28,7 +28,7 @@ public class RobotControll : MonoBehaviour
 		this.m = UnityEngine.Object.FindObjectOfType<Mine>();
 		this.capacity = ItemPrice.RobotCapacity(this.id);
 		// Base speed is 1 + 0.2 × id: id 5 gives 2.0.
-		this.base_speed = 1f + (float)this.id * 0.2f;
+		this.base_speed = 1f + this.id * 0.2f;
 		this.anim2 = base.GetComponent<Animator>();
 		// A burst set by Upgrade before Start is left in place.
 		if (this.busy)
@@ -80,7 +80,7 @@ public class RobotControll : MonoBehaviour
 			return;
 		}
 		this.busy = true;
-		this.anim.speed = (float)(5 * numOfRec);
+		this.anim.speed = 5 * numOfRec;
 		// Fetched again because Upgrade can run before Start assigned it.
 		this.anim2 = base.GetComponent<Animator>();
 		this.anim2.speed = this.anim.speed;

@@ -28,11 +28,11 @@ public class Splash : MonoBehaviour {
                 long diff = minuts - previous_minuts;
 
                 // Example: 30 minutes at power 2.5 gives 75, then divided by 10 gives 7.5.
-                float earn = (float)(diff * Database.GetFloat("power", 0));
+                float earn = diff * Database.GetFloat("power", 0);
 
                 earn /= 10;
 
-                long coin_count = ((long)(earn));
+                long coin_count = (long)earn;
 
                 
                 // Opens earnings when at least one whole coin was earned, as DailyReward.Next

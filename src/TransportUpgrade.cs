@@ -27,7 +27,7 @@ public class TransportUpgrade : MonoBehaviour {
         long cap = ItemPrice.transport_capecity * num_of_trucks;
         // Shows the upgrade hint when mine power is more than total truck capacity divided by 5.
         // Example: 100 × 2 trucks = 200, 200 / 5 = 40, so power above 40 shows the hint.
-        float limit = (float)cap / 5f;
+        float limit = cap / 5f;
         if (limit < m.power)
         {
             upgrade_hint.SetActive(true);

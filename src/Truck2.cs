@@ -37,6 +37,6 @@ public class Truck2 : MonoBehaviour
         CoinManager.AddCoins(filled_amount);
         // Unlike Truck, this converts the world position to a screen point before showing the
         // coins.
-        Dialog.MakeCoins(Camera.main.WorldToScreenPoint(transform.position), (int)filled_amount);
+        Dialog.MakeCoins(Camera.main.WorldToScreenPoint(transform.position), filled_amount);
     }
 }
