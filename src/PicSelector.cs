@@ -15,7 +15,7 @@ public class PicSelector : MonoBehaviour
 
 	private void Start()
 	{
-		base.GetComponent<Button>().onClick.AddListener(new UnityEngine.Events.UnityAction(this.Select));
+		base.GetComponent<Button>().onClick.AddListener(this.Select);
 		base.GetComponent<Image>().sprite = Resources.Load<Sprite>("Pic/" + this.pic_index);
 		// In Start, only the tile matching the saved index marks itself selected.
 		if (this.pic_index != PlayerProfile.pic_index)

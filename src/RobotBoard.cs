@@ -119,7 +119,7 @@ public class RobotBoard : MonoBehaviour
 				Dialog.Open("NoSpace");
 				return;
 			}
-			RobotBoard.ors = new RobotBoard.OnRobotSelect(addRobot.buy);
+			RobotBoard.ors = addRobot.buy;
 		}
 		if (this.is_buy_with_coin)
 		{
