@@ -19,8 +19,8 @@ public class DiamondManager : MonoBehaviour
     void Awake()
     {
         me = this;
-        // -1 is Unity's SleepTimeout.NeverSleep, which keeps the screen on.
-        Screen.sleepTimeout = -1;
+        // Keeps the screen on during idle mining.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         diamonds = GetDiamonds();
         current_diamonds = diamonds;
         var objects = GameObject.FindGameObjectsWithTag("DiamondText");
