@@ -5,7 +5,7 @@ using Xunit;
 public class MineTests
 {
     [Fact]
-    public void J13_robots_deliver_seconds_times_capacity_to_the_storage()
+    public void Robots_deliver_seconds_times_capacity_to_the_storage()
     {
         var play = Steps.Working(1);
         Assert.DoesNotContain("Truck1/hint", play.Show());
@@ -24,7 +24,7 @@ public class MineTests
     }
 
     [Fact]
-    public void J14_trucks_take_turns_turning_full_loads_into_coins()
+    public void Trucks_take_turns_turning_full_loads_into_coins()
     {
         var play = Play.Mining();
         Database.SetLong("num_of_trucks", 2);
@@ -53,7 +53,7 @@ public class MineTests
     }
 
     [Fact]
-    public void J15_a_transport_upgrade_raises_capacity_and_trucks_and_is_kept()
+    public void A_transport_upgrade_raises_capacity_and_trucks_and_is_kept()
     {
         var play = Steps.Working(3);
         Assert.Contains("MainCanvas/Transport/hint", play.Show());
@@ -75,7 +75,7 @@ public class MineTests
     }
 
     [Fact]
-    public void J16_a_video_boosts_the_mine_five_times_for_a_minute()
+    public void A_video_boosts_the_mine_five_times_for_a_minute()
     {
         var play = Steps.Working(1);
         play.Do("wait 1");
@@ -97,7 +97,7 @@ public class MineTests
     }
 
     [Fact]
-    public void J17_diamonds_buy_two_minutes_of_double_speed()
+    public void Diamonds_buy_two_minutes_of_double_speed()
     {
         var play = Steps.Working(1);
         var truck = Play.Find<Truck>();
@@ -120,7 +120,7 @@ public class MineTests
     }
 
     [Fact]
-    public void J19_the_spider_gives_diamonds_when_tapped_and_leaves_when_not()
+    public void The_spider_gives_diamonds_when_tapped_and_leaves_when_not()
     {
         var play = Play.Mining();
         play.Do("tap Spider", "wait 2.1");
@@ -145,7 +145,7 @@ public class MineTests
     }
 
     [Fact]
-    public void J20_a_video_gives_diamonds_by_the_best_level()
+    public void A_video_gives_diamonds_by_the_best_level()
     {
         var play = Play.Mining();
         play.BuySlot();
@@ -165,7 +165,7 @@ public class MineTests
     }
 
     [Fact]
-    public void J20_cancel_or_the_back_key_stop_the_wait_for_a_loading_video()
+    public void Cancel_or_the_back_key_stop_the_wait_for_a_loading_video()
     {
         foreach (var stop in new[] { "tap OnLoadVideo(Clone)/Cancel", "key escape" })
         {

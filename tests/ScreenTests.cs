@@ -7,7 +7,7 @@ using Xunit;
 public class ScreenTests
 {
     [Fact]
-    public void J21_J30_twenty_digs_complete_a_daily_quest_for_diamonds()
+    public void Twenty_digs_complete_a_daily_quest_for_diamonds()
     {
         var play = Steps.Working(3);
         Assert.Contains("MainCanvas/Quest [button]", play.Show());
@@ -32,7 +32,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J22_J30_robots_made_of_a_level_reach_the_achievement_goals()
+    public void Robots_made_of_a_level_reach_the_achievement_goals()
     {
         var play = Steps.Working(3);
         Play.Find<QuickAdd>().robot_number = 1;
@@ -55,7 +55,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J22_J30_the_tenth_robot_of_a_level_counts_before_the_quest_button_shows()
+    public void The_tenth_robot_of_a_level_counts_before_the_quest_button_shows()
     {
         var play = WorkshopTests.Workshop(10);
         play.Do("tap AddRobot(Clone)", "wait 0.6");
@@ -70,7 +70,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J23_merges_raise_the_rank_which_pays_diamonds()
+    public void Merges_raise_the_rank_which_pays_diamonds()
     {
         var play = Play.Mining();
         Play.Find<Factory>().gift_time = 600;
@@ -100,7 +100,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J24_a_name_of_three_letters_and_a_picture_are_kept()
+    public void A_name_of_three_letters_and_a_picture_are_kept()
     {
         var play = Play.Mining();
         play.Do("tap Profile", "wait 0.6", "set ProfileSetting(Clone)/name Al", "tap ProfileSetting(Clone)/Close", "wait 0.6");
@@ -117,7 +117,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J25_J32_sound_switches_and_volumes_apply_and_are_restored()
+    public void Sound_switches_and_volumes_apply_and_are_restored()
     {
         var play = Play.Mining();
         play.Do("tap Sound/music", "set Sound/fx/volume 0.4", "set Sound/all/volume 0.5", "tap Sound/all");
@@ -143,7 +143,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J26_sharing_sends_an_intent_and_rating_opens_the_store()
+    public void Sharing_sends_an_intent_and_rating_opens_the_store()
     {
         var play = Play.Mining();
         var store = "https://play.google.com/store/apps/details?id=" + Application.identifier + "&hl=en";
@@ -158,7 +158,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J26_the_rate_prompt_shows_twice_until_a_cancel_gives_one_back()
+    public void The_rate_prompt_shows_twice_until_a_cancel_gives_one_back()
     {
         var play = Play.Mining();
         RateUs.Check(4);
@@ -175,7 +175,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J27_dialogs_open_one_at_a_time_and_escape_closes_them_or_quits()
+    public void Dialogs_open_one_at_a_time_and_escape_closes_them_or_quits()
     {
         var play = Play.Mining();
         play.Do("tap GetDiamond", "tap Setting");
@@ -201,7 +201,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J30_the_badge_sums_quest_and_achievement_counts_and_keeps_them()
+    public void The_badge_sums_quest_and_achievement_counts_and_keeps_them()
     {
         var play = Steps.Working(3);
         for (int i = 0; i < 10; i++) Achivement.AddAchievement(2);
@@ -212,7 +212,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J31_the_log_shows_the_last_five_messages()
+    public void The_log_shows_the_last_five_messages()
     {
         var play = Play.Mining();
         for (int i = 1; i <= 6; i++) Log.Show("m" + i);
@@ -220,7 +220,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J32_the_backgrounds_scroll_and_wrap()
+    public void The_backgrounds_scroll_and_wrap()
     {
         var play = Play.Mining();
         var sky = Play.Find<Tile>().GetComponent<MeshRenderer>().material;

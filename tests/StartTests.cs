@@ -19,7 +19,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J1_the_splash_routes_by_first_start_day_and_earning()
+    public void The_splash_routes_by_first_start_day_and_earning()
     {
         var play = new Play();
         play.Do("wait 0.9");
@@ -38,7 +38,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J1_J3_a_first_session_of_seconds_earns_nothing_offline()
+    public void A_first_session_of_seconds_earns_nothing_offline()
     {
         var play = Steps.Working(1);
         play.Do("wait 5");
@@ -50,7 +50,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J2_the_claim_pays_the_day_marks_it_and_keeps_quests_once()
+    public void The_claim_pays_the_day_marks_it_and_keeps_quests_once()
     {
         var play = Returning(10, 8, 20200101);
         Database.Set("skip1");
@@ -67,7 +67,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J2_escape_claims_the_seventh_day_and_erases_quest_progress()
+    public void Escape_claims_the_seventh_day_and_erases_quest_progress()
     {
         var play = Returning(0, 8, 20200101);
         Database.SetLong("Day", 6);
@@ -80,7 +80,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J3_offline_earning_pays_minutes_times_power_over_ten()
+    public void Offline_earning_pays_minutes_times_power_over_ten()
     {
         var play = Returning(120, 0.5f);
         play.Do("wait 1.2");
@@ -92,7 +92,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J4_the_starting_balance_is_granted_once_shown_and_saved()
+    public void The_starting_balance_is_granted_once_shown_and_saved()
     {
         var play = Play.Mining();
         play.Do("wait 0.6");
@@ -108,7 +108,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J28_the_tutorial_follows_the_player_and_resumes_after_a_restart()
+    public void The_tutorial_follows_the_player_and_resumes_after_a_restart()
     {
         var play = Play.Mining(tutorial: true);
         Assert.True(TutorialHandler.active);
@@ -132,7 +132,7 @@ public class StartTests
     }
 
     [Fact]
-    public void J29_a_second_start_brings_the_saved_game_back()
+    public void A_second_start_brings_the_saved_game_back()
     {
         var play = Play.Mining();
         play.BuySlot();

@@ -5,7 +5,7 @@ using Xunit;
 public class WorkshopTests
 {
     [Fact]
-    public void J5_a_slot_costs_the_factory_price_which_then_rises()
+    public void A_slot_costs_the_factory_price_which_then_rises()
     {
         var play = Play.Mining();
         play.BuySlot();
@@ -26,7 +26,7 @@ public class WorkshopTests
     }
 
     [Fact]
-    public void J6_the_shop_sells_reached_levels_for_coins_and_higher_ones_for_diamonds()
+    public void The_shop_sells_reached_levels_for_coins_and_higher_ones_for_diamonds()
     {
         var play = Play.Mining();
         play.BuySlot();
@@ -48,7 +48,7 @@ public class WorkshopTests
     }
 
     [Fact]
-    public void J6_a_purchase_needs_the_coins_the_diamonds_and_a_free_slot()
+    public void A_purchase_needs_the_coins_the_diamonds_and_a_free_slot()
     {
         var play = Play.Mining();
         play.BuySlot();
@@ -66,7 +66,7 @@ public class WorkshopTests
     }
 
     [Fact]
-    public void J6_coin_prices_stay_pinned_to_the_highest_mine_power_after_a_restart()
+    public void Coin_prices_stay_pinned_to_the_highest_mine_power_after_a_restart()
     {
         var play = Steps.Working(3);
         play.Do("tap MainCanvas/Factory/0", "wait 0.2", "drag MainCanvas/Factory/0 Bin", "wait 1");
@@ -82,7 +82,7 @@ public class WorkshopTests
     }
 
     [Fact]
-    public void J7_quick_add_keeps_the_level_in_range_and_needs_a_free_slot()
+    public void Quick_add_keeps_the_level_in_range_and_needs_a_free_slot()
     {
         var play = Play.Mining();
         play.Do("tap QuickAdd/Pre");
@@ -115,7 +115,7 @@ public class WorkshopTests
     }
 
     [Fact]
-    public void J8_two_cards_of_a_level_merge_into_the_next_in_the_target_place()
+    public void Two_cards_of_a_level_merge_into_the_next_in_the_target_place()
     {
         var play = Workshop(3, 4, 4);
         play.Do("drag MainCanvas/Factory/0 MainCanvas/Factory/1", "wait 2");
@@ -127,7 +127,7 @@ public class WorkshopTests
     }
 
     [Fact]
-    public void J8_no_merge_across_levels_or_with_a_working_card()
+    public void No_merge_across_levels_or_with_a_working_card()
     {
         var play = Workshop(3, 1, 2, 1);
         play.Do("drag MainCanvas/Factory/0 MainCanvas/Factory/1");
@@ -140,7 +140,7 @@ public class WorkshopTests
     }
 
     [Fact]
-    public void J9_a_card_dropped_on_an_empty_slot_takes_its_place()
+    public void A_card_dropped_on_an_empty_slot_takes_its_place()
     {
         var play = Workshop(3, 1);
         play.Do("drag MainCanvas/Factory/0 MainCanvas/Factory/2", "wait 0.5");
@@ -150,7 +150,7 @@ public class WorkshopTests
     }
 
     [Fact]
-    public void J10_a_card_dropped_on_the_bin_is_sold_for_its_price()
+    public void A_card_dropped_on_the_bin_is_sold_for_its_price()
     {
         var play = Workshop(2, 3, 1);
         long coins = CoinManager.coins;
@@ -162,7 +162,7 @@ public class WorkshopTests
     }
 
     [Fact]
-    public void J11_J12_a_card_dropped_on_the_mine_works_there_until_tapped()
+    public void A_card_dropped_on_the_mine_works_there_until_tapped()
     {
         var play = Workshop(2, 3, 2);
         play.Do("drag MainCanvas/Factory/1 Mine", "drag MainCanvas/Factory/0 Mine");
@@ -181,7 +181,7 @@ public class WorkshopTests
     }
 
     [Fact]
-    public void J11_a_full_mine_takes_no_more_robots()
+    public void A_full_mine_takes_no_more_robots()
     {
         var play = Workshop(9, 1, 1, 1, 1, 1, 1, 1, 1, 1);
         for (int i = 0; i < 9; i++) play.Do("drag MainCanvas/Factory/" + i + " Mine");
@@ -190,7 +190,7 @@ public class WorkshopTests
     }
 
     [Fact]
-    public void J18_a_gift_fills_a_free_slot_and_opens_into_a_robot_by_the_best_level()
+    public void A_gift_fills_a_free_slot_and_opens_into_a_robot_by_the_best_level()
     {
         var play = Workshop(1);
         Play.Find<Factory>().gift_time = ItemPrice.gift;
