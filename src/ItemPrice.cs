@@ -256,11 +256,11 @@ public class ItemPrice : MonoBehaviour
             d *= 1e-18f;
         }
         cashNum = d.ToString();
-        var ff = cashNum.IndexOf('.');
+        var dot = cashNum.IndexOf('.');
         // Cuts to two decimals, then strips trailing zeros and a bare '.'.
-        if(ff > 0)
+        if(dot > 0)
         {
-            var j = Mathf.Min(ff + 3, cashNum.Length);
+            var j = Mathf.Min(dot + 3, cashNum.Length);
             cashNum = cashNum.Substring(0, j);
             cashNum = cashNum.TrimEnd('0');
             cashNum = cashNum.Trim('.');
